@@ -1,0 +1,37 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InternetChecker : MonoBehaviour
+{
+    private const string pingAddress = "8.8.8.8";
+    private Ping ping;
+
+    public delegate void OnCompleteCheckEvent(bool isAvailable);
+    public event OnCompleteCheckEvent onCheckComplete;
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// Each call adds the callback again, so repeated checks also call back every earlier callback.
+    /// </summary>
+    public void StartCheking(float timeout, OnCompleteCheckEvent callback)
+    {
+        this.onCheckComplete += callback;
+        StartCoroutine(this.Check(timeout));
+    }
+
+    private IEnumerator Check(float timeout)
+    {
+        this.ping = new Ping(pingAddress);
+        // The result is read only after the full timeout, even if the ping ends sooner.
+        yield return new WaitForSeconds(timeout);
+        // The ping time is negative while the target address could not be reached
+        onCheckComplete(ping.isDone && ping.time >= 0);
+        ping.DestroyPing();
+        yield break;
+    }
+}

@@ -1,0 +1,27 @@
+using System.Collections;
+using UnityEngine;
+
+public class PlayerExplosionController : MonoBehaviour {
+  public GameObject[] balls;
+  public GameObject[] explosion;
+  GameObject tmpExplosion;
+
+  public void Explode(int id) {
+    // tmpExplosion is shared, so a second Explode within 3 s overwrites it and the first explosion
+    // is never destroyed.
+    tmpExplosion = Instantiate(explosion[id], balls[id].transform.position, Quaternion.identity) as GameObject;
+    tmpExplosion.transform.parent = balls[id].transform;
+
+    StartCoroutine("DestroyExplosion");
+  }
+
+  // destroy the explosion particle after 3sec
+  IEnumerator DestroyExplosion() {
+    yield return new WaitForSeconds(3.0f);
+
+    while (true) {
+      Destroy(tmpExplosion);
+      break;
+    }
+  }
+}

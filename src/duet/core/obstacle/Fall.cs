@@ -1,0 +1,54 @@
+using UnityEngine;
+
+
+namespace duet.core.obstacle
+{
+    public class Fall : MonoBehaviour
+    {
+        private Rigidbody2D rb;
+
+        public bool isFall = true;
+
+        [SerializeField]
+        private float fallSpeed;
+
+        public float FallingSpeed
+        {
+            get
+            {
+                return fallSpeed;
+            }
+            set
+            {
+                this.fallSpeed = value;
+            }
+        }
+
+        void Start()
+        {
+            rb = GetComponent<Rigidbody2D>();
+            // Interpolation smooths the MovePosition steps taken in FixedUpdate.
+            rb.interpolation = RigidbodyInterpolation2D.Interpolate;
+        }
+
+        void FixedUpdate()
+        {
+            if (isFall)
+            {
+                ActionFall();
+            }
+        }
+
+        public void ActionFall()
+        {
+            // Inside FixedUpdate, deltaTime is the fixed step, so speed is in units per second.
+            float dfy = fallSpeed * Time.deltaTime;
+            Vector3 nextPos = rb.transform.position;
+            nextPos.y -= dfy;
+
+            rb.MovePosition(nextPos);
+        }
+
+
+    }
+}
