@@ -1,0 +1,146 @@
+// Stand-in for the Google Mobile Ads service: loading succeeds at once; showing prints and reports closed.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        public static int initializations;
+
+        public static void Initialize(string appId)
+        {
+            initializations++;
+            Console.WriteLine("[ads] initialize " + appId);
+        }
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public Builder()
+            {
+            }
+
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+
+    public enum AdPosition
+    {
+        Top,
+        Bottom
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    public class BannerView
+    {
+        bool shown;
+
+        public BannerView(string adUnitId, AdSize size, AdPosition position)
+        {
+        }
+
+        public bool IsShown => shown;
+
+        public void LoadAd(AdRequest request)
+        {
+            Console.WriteLine("[ads] banner loaded");
+        }
+
+        public void Show()
+        {
+            shown = true;
+            Console.WriteLine("[ads] banner shown");
+        }
+
+        public void Hide()
+        {
+            shown = false;
+            Console.WriteLine("[ads] banner hidden");
+        }
+    }
+
+    public class InterstitialAd
+    {
+        bool loaded;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        public InterstitialAd(string adUnitId)
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        public void Show()
+        {
+            if (!loaded)
+            {
+                return;
+            }
+            Console.WriteLine("[ads] interstitial shown");
+            loaded = false;
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public class RewardedAd
+    {
+        bool loaded;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<Reward> OnUserEarnedReward;
+
+        public RewardedAd(string adUnitId)
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        public void Show()
+        {
+            if (!loaded)
+            {
+                return;
+            }
+            Console.WriteLine("[ads] rewarded video shown");
+            loaded = false;
+            OnUserEarnedReward?.Invoke(this, new Reward { Type = "life", Amount = 1 });
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type;
+        public double Amount;
+    }
+}
