@@ -94,6 +94,7 @@ public class GameController : MonoBehaviour {
 
 		this.historyController.onHistoryPlaybackComplete += this.OnHistoryPlaybackCompleteHandler;
 		this.uiController.gameOverModal.OnCloseEvent += OnGameoverModalCloseEventHandler;
+		this.uiController.extraLifeDialogController.countDown.OnCompleteCountDown += this.OnCountDownCompleteHandler;
 
 		// Looked up by name. The banner ad is hidden only when that object exists in the scene.
 		GameObject indesctructable = GameObject.Find("Indestructable");

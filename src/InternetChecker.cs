@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class InternetChecker : MonoBehaviour
 {
-    private const string pingAddress = "8.8.8.8";
+    [SerializeField] private string pingAddress = "8.8.8.8";
     private Ping ping;
 
     public delegate void OnCompleteCheckEvent(bool isAvailable);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using duet.util;
-using duet.core.util;
 
 public class MainMenuUIController : MonoBehaviour {
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using duet.core.player;
 using duet.core.obstacle;
 using duet.util.pool;
 using duet.util;

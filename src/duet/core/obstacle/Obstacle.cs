@@ -18,7 +18,7 @@ namespace duet.core.obstacle
         public static readonly string[] tags = {"ObstacleSmall",
                                                 "ObstacleMedium",
                                                 "ObstacleLarge",
-                                                "ObstacleSqaure",
+                                                "ObstacleSquare",
                                                 "ObstacleTall",
                                                 "ObstacleTall"};
 

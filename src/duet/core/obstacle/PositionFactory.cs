@@ -1,5 +1,4 @@
 using UnityEngine;
-using duet.util.path;
 
 namespace duet.core.obstacle
 {
