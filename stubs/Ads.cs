@@ -68,6 +68,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
+    // Full-screen ads: loading succeeds at once; showing prints it and reports it closed.
     public class InterstitialAd
     {
         bool loaded;
@@ -79,6 +80,8 @@ namespace GoogleMobileAds.Api
         {
         }
 
+        protected virtual string Kind => "interstitial";
+
         public void LoadAd(AdRequest request)
         {
             loaded = true;
@@ -96,45 +99,31 @@ namespace GoogleMobileAds.Api
             {
                 return;
             }
-            Console.WriteLine("[ads] interstitial shown");
+            Console.WriteLine("[ads] " + Kind + " shown");
             loaded = false;
+            Watched();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected virtual void Watched()
+        {
         }
     }
 
-    public class RewardedAd
+    // A rewarded video also reports its reward before it closes.
+    public class RewardedAd : InterstitialAd
     {
-        bool loaded;
-
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<Reward> OnUserEarnedReward;
 
-        public RewardedAd(string adUnitId)
+        public RewardedAd(string adUnitId) : base(adUnitId)
         {
         }
 
-        public void LoadAd(AdRequest request)
-        {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
+        protected override string Kind => "rewarded video";
 
-        public bool IsLoaded()
+        protected override void Watched()
         {
-            return loaded;
-        }
-
-        public void Show()
-        {
-            if (!loaded)
-            {
-                return;
-            }
-            Console.WriteLine("[ads] rewarded video shown");
-            loaded = false;
             OnUserEarnedReward?.Invoke(this, new Reward { Type = "life", Amount = 1 });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 
