@@ -15,6 +15,9 @@ namespace UnityEngine
             {
                 sender = new System.Net.NetworkInformation.Ping();
                 reply = sender.SendPingAsync(address, 1000);
+                // The host runs game time faster than the clock, so the answer is awaited here (at
+                // most 2 s): what a check reads then depends on the address, not the host's speed.
+                reply.Wait(2000);
             }
             catch (System.Exception)
             {
