@@ -136,6 +136,7 @@ public static class Scenes
         g.tag = "Obstacle";
         ObstacleController c = g.AddComponent<ObstacleController>();
         c.obstacleTag = tag;
+        c.isShiftZ = true;
         c.rb = g.AddComponent<Rigidbody2D>();
         g.AddComponent<BoxCollider2D>().size = size;
         c.spriteRender = g.AddComponent<SpriteRenderer>();

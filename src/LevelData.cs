@@ -241,7 +241,7 @@ public partial class LevelData : MonoBehaviour
       accFactor = Obstacle.FACTOR_SLOW_START,
       accStartY = dy200,
       y0 = dy000,
-      y1 = dy600,
+      y1 = dy250,
       indexInGroup = 0
     });
     pattern.AddObstacle(new Obstacle
@@ -257,7 +257,7 @@ public partial class LevelData : MonoBehaviour
       accFactor = Obstacle.FACTOR_STANDARD,
       accStartY = dy200,
       y0 = dy000,
-      y1 = dy600,
+      y1 = dy250,
       indexInGroup = 1
     });
     return pattern;

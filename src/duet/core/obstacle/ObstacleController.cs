@@ -555,6 +555,8 @@ namespace duet.core.obstacle {
         // clear hitSplatters
         ClearHitSplatters();
 
+        // Kept for the history record: HistoryController divides by it when spacing a replay.
+        float freedGravity = g;
         g = 0;
         ay = 0;
         uy = 0;
@@ -562,12 +564,11 @@ namespace duet.core.obstacle {
         MinGravity = 0;
         MaxGravity = 0;
 
-        // History is recorded after g is reset to 0, so the g value stored is always 0.
         gameObject.SetActive(false);
 
         // history
         if (GetComponent<RecordHistory>().isRecord) {
-          HistoryController.GetInstance().AddHistory(obstacleTag, GetComponent<RecordHistory>().GetPointsInTime(), g, spawnDistanceY);
+          HistoryController.GetInstance().AddHistory(obstacleTag, GetComponent<RecordHistory>().GetPointsInTime(), freedGravity, spawnDistanceY);
           GetComponent<RecordHistory>().Free();
         }
 
