@@ -502,6 +502,8 @@ public static class Scenes
         ui.levelCompleteMenu = Make("LevelComplete", g);
         ui.txtLevelCompleteMessage = Label("LevelCompleteText", ui.levelCompleteMenu, "");
         ui.btnNextLevel = Button("NextLevel", ui.levelCompleteMenu, load.LoadNextLevel).GetComponent<Button>();
+        ui.pausedMenu.SetActive(false);
+        ui.levelCompleteMenu.SetActive(false);
         GameObject overlay = Make("LevelOverlay", g);
         overlay.AddComponent<CanvasGroup>().alpha = 0;
         ui.levelOverlayFade = overlay.AddComponent<UIFade>();
