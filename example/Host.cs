@@ -120,6 +120,8 @@ public static class Host
             if (image != null && image.enabled && image.sprite != null) s.AppendLine("image " + g.name + ": " + image.sprite.name);
             CanvasGroup group = g.GetComponent<CanvasGroup>();
             if (group != null) s.AppendLine(string.Format(CultureInfo.InvariantCulture, "panel {0} alpha {1:0.00}", g.name, group.alpha));
+            LifeController life = g.GetComponent<LifeController>();
+            if (life != null) s.AppendLine("lives " + life.Life);
             PlayerController player = g.GetComponent<PlayerController>();
             if (player != null)
                 s.AppendLine(string.Format(CultureInfo.InvariantCulture, "player angle {0:0} {1} balls {2} {3}", g.transform.rotation.zAngle,
