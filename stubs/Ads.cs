@@ -31,7 +31,6 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition
     {
-        Top,
         Bottom
     }
 
@@ -42,13 +41,9 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        bool shown;
-
         public BannerView(string adUnitId, AdSize size, AdPosition position)
         {
         }
-
-        public bool IsShown => shown;
 
         public void LoadAd(AdRequest request)
         {
@@ -57,13 +52,11 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            shown = true;
             Console.WriteLine("[ads] banner shown");
         }
 
         public void Hide()
         {
-            shown = false;
             Console.WriteLine("[ads] banner hidden");
         }
     }

@@ -80,8 +80,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject() : this("New Game Object") { }
-
         public Transform transform { get { return t; } }
         public bool activeSelf { get { return active; } }
 
@@ -189,15 +187,13 @@ namespace UnityEngine
 
     public class Coroutine { }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public sealed class WaitForFixedUpdate { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -244,7 +240,6 @@ namespace UnityEngine
         public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
         public Vector3 lossyScale

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
+    public enum RigidbodyInterpolation2D { None, Interpolate }
 
     public class Rigidbody2D : Component
     {

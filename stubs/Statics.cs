@@ -73,10 +73,7 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         LinuxPlayer,
-        Android,
-        IPhonePlayer,
-        WindowsPlayer,
-        OSXPlayer
+        Android
     }
 
     public static class Application
@@ -105,11 +102,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        Escape,
-        LeftArrow,
-        RightArrow,
-        Space,
-        Return
+        Escape
     }
 
     public struct Touch

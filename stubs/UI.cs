@@ -45,11 +45,6 @@ namespace UnityEngine.Events
             listeners.Add(action);
         }
 
-        public void RemoveListener(UnityAction action)
-        {
-            listeners.Remove(action);
-        }
-
         public void Invoke()
         {
             foreach (UnityAction action in listeners.ToArray())
