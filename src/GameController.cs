@@ -387,9 +387,12 @@ public class GameController : MonoBehaviour {
 					bool isVanish = Random.Range (0, 100) <= 15? true : false;
 					if(isVanish && ob.isRotate == false)
 					{
-						// This changes the shared group data, so the vanish flag stays set on this
-						// obstacle for later draws of the group.
+						// This changes the shared group data, so a draw without the roll clears it.
 						ob.vanishData.Set (true, Random.Range (0f, 3f), 0.05f);
+					}
+					else
+					{
+						ob.vanishData.isVanish = false;
 					}
 
 					if (dy != 0f)

@@ -82,10 +82,11 @@ public class ImageTween : MonoBehaviour {
 
 		to.a = fadeInAlpha;
 		float currentTime = 0f;
-		// The loop checks against 1, not fadeInAlpha, so a target below 1 never ends the loop.
-		while((this.image.color.a < 1f))
+		float amt = 0f;
+		// Ends once the colour has been set at the full time, that is, at fadeInAlpha.
+		while(amt < 1f)
 		{
-			float amt = currentTime  / fadeInTime;
+			amt = currentTime  / fadeInTime;
 			amt = Mathf.Clamp01(amt);
 
 			currentTime += Time.deltaTime;
@@ -113,11 +114,11 @@ public class ImageTween : MonoBehaviour {
 		to.a = fadeOutAlpha;
 
 		float currentTime = 0.0f;
-		// The loop checks against 0, so only a zero fadeOutAlpha ends it and the object is then
-		// hidden.
-		while(this.image.color.a > 0f)
+		float amt = 0f;
+		// Ends once the colour has been set at the full time, that is, at fadeOutAlpha.
+		while(amt < 1f)
 		{
-			float amt = currentTime / fadeOutTime;
+			amt = currentTime / fadeOutTime;
 			amt = Mathf.Clamp01(amt);
 
 			currentTime += Time.deltaTime;

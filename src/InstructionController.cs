@@ -22,6 +22,7 @@ public class InstructionController : MonoBehaviour {
   }
 
   public void HideInstruction() {
+    this.text = null;
     StartCoroutine("FadeOutText");
   }
 
@@ -55,6 +56,9 @@ public class InstructionController : MonoBehaviour {
     }
 
     txtColor = new Color(1f, 1f, 1f, 0f);
+    // A hide leaves no text, so it stays faded out.
+    if (text == null)
+      yield break;
     txtInstruction.text = text;
 
     StartCoroutine("FadeInText");

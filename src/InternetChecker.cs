@@ -16,21 +16,22 @@ public class InternetChecker : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call adds the callback again, so repeated checks also call back every earlier callback.
+    /// Each check calls back its own callback once, then removes it.
     /// </summary>
     public void StartCheking(float timeout, OnCompleteCheckEvent callback)
     {
         this.onCheckComplete += callback;
-        StartCoroutine(this.Check(timeout));
+        StartCoroutine(this.Check(timeout, callback));
     }
 
-    private IEnumerator Check(float timeout)
+    private IEnumerator Check(float timeout, OnCompleteCheckEvent callback)
     {
-        this.ping = new Ping(pingAddress);
+        Ping ping = new Ping(pingAddress);
         // The result is read only after the full timeout, even if the ping ends sooner.
         yield return new WaitForSeconds(timeout);
         // The ping time is negative while the target address could not be reached
-        onCheckComplete(ping.isDone && ping.time >= 0);
+        this.onCheckComplete -= callback;
+        callback(ping.isDone && ping.time >= 0);
         ping.DestroyPing();
         yield break;
     }

@@ -101,8 +101,6 @@ public class ModalDialogController : MonoBehaviour, IModalDialog
                 this.FadeIn();
                 if(overlay != null)
                 {
-                    // Only this case fetches the overlay's ImageTween each time; fadeAndScale uses
-                    // overlayTween, which is never assigned in this class.
                     overlay.GetComponent<ImageTween>().FadeIn();
                 }
                 break;
@@ -111,7 +109,7 @@ public class ModalDialogController : MonoBehaviour, IModalDialog
                 this.FadeIn();
                 if(overlay != null)
                 {
-                    overlayTween.FadeIn();
+                    overlay.GetComponent<ImageTween>().FadeIn();
                 }
                 break;
             case Transition.scale:

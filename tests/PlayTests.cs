@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -331,15 +332,24 @@ public class PlayTests
             int freed = history.GetHistoryItemCount();
             Assert.InRange(freed, 6, 20);
             // Each replayed path, by the height its shape was last seen at: backwards, each ends where it spawned.
+            List<HistoryController.HistoryItem> items = new List<HistoryController.HistoryItem>((List<HistoryController.HistoryItem>)
+                typeof(HistoryController).GetField("history", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(history));
             run.Do("send History StartRewind");
-            Dictionary<object, float> ends = new Dictionary<object, float>();
+            Dictionary<object, float> ends = new Dictionary<object, float>(), starts = new Dictionary<object, float>();
             Until(() =>
             {
-                foreach (ObstacleController s in Shapes(false)) ends[s.GetComponent<Rewind>().pointsInTime] = s.transform.position.y;
+                foreach (ObstacleController s in Shapes(false))
+                {
+                    ends[s.GetComponent<Rewind>().pointsInTime] = s.transform.position.y;
+                    starts.TryAdd(s.GetComponent<Rewind>().pointsInTime, Time.time);
+                }
                 return !history.isRewinding;
             });
             Assert.Equal(freed, ends.Count);
             Assert.All(ends.Values, y => Assert.InRange(y, 5.5f, 6.5f));
+            // Below index 5 each older path follows the newer one after the gap between their frees.
+            for (int i = 4; i >= 1; i--)
+                Assert.InRange(starts[items[i - 1].pointsInTime] - starts[items[i].pointsInTime] - (items[i].time - items[i - 1].time), -0.02f, 0.02f);
             Assert.Contains("handling history Playback complete event", run.Out.ToString());
             Assert.False(player.IsDead);
             Until(() => Solid(player) && Shapes().Count > 0, max: 6);

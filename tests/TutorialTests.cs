@@ -9,6 +9,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using com.cyvavo.tween;
 using duet.core.obstacle;
 using duet.misc;
 
@@ -59,6 +60,8 @@ public class TutorialTests
             run.Do("hold left", "wait 0.5", "hold none", "wait 7");
             Assert.Equal(TurnRight, text.text);
             Assert.InRange(text.color.a, 0.98f, 1f);
+            run.Do("send Instruction HideInstruction", "wait 3");
+            Assert.InRange(text.color.a, 0f, 0.02f);
             run.Do("hold right", "wait 1", "hold none");
             WaitFor(run, () => text.text == TurnLeft);
             run.Do("hold left", "wait 0.5", "hold none");
@@ -124,14 +127,15 @@ public class TutorialTests
             run.Do("wait 0.2");
             Assert.Contains("[callback] StartCheking(True)", run.Out.ToString());
 
-            // A name that cannot resolve: nothing leaves this machine and nothing answers.
+            // A name that cannot resolve: nothing leaves this machine and nothing answers. Each check,
+            // one started while another runs too, answers once, to its own call, for its own address.
             InternetChecker checker = GameRun.Get<InternetChecker>("Internet");
-            typeof(InternetChecker).GetField("pingAddress", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(checker, "no-such-host.invalid");
             int before = run.Out.ToString().Length;
+            run.Do("send Internet StartCheking 1", "wait 0.5");
+            typeof(InternetChecker).GetField("pingAddress", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(checker, "no-such-host.invalid");
             run.Do("send Internet StartCheking 1", "wait 1.1");
-            string answer = run.Out.ToString().Substring(before);
-            Assert.Contains("[callback] StartCheking(False)", answer);
-            Assert.DoesNotContain("True", answer);
+            string[] answers = run.Out.ToString().Substring(before).Split('\n').Where(l => l.StartsWith("[callback]")).ToArray();
+            Assert.Equal(new[] { "[callback] StartCheking(True)", "[callback] StartCheking(False)" }, answers);
         }
     }
 
@@ -240,6 +244,22 @@ public class TutorialTests
             string[] events = run.Out.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("[confirm]") || l.StartsWith("[send]")).ToArray();
             Assert.Equal(new[] { "[confirm] opened", "[send] IsOpen -> True", "[confirm] confirmed", "[send] IsOpen -> False",
                 "[confirm] opened", "[confirm] cancelled", "[confirm] opened", "[confirm] closed" }, events);
+
+            // fadeAndScale fades the overlay in too. The overlay's tween stops at the alpha it is
+            // given, and a fade-out hides it there.
+            GameRun.Get<ModalDialogController>("UnlockDialog").transition = ModalDialogController.Transition.fadeAndScale;
+            run.Do("send UnlockDialog Open", "wait 0.4");
+            Assert.Equal(1f, overlay.color.a);
+            ImageTween tween = GameRun.Get<ImageTween>("Overlay");
+            tween.FadeOut(0.25f, 0.2f);
+            run.Do("wait 0.3");
+            Assert.Null(GameRun.Find("Overlay"));
+            Assert.Equal(0.25f, overlay.color.a);
+            tween.FadeIn(0.5f, 0.2f);
+            run.Do("wait 0.3");
+            overlay.color = new Color(0, 0, 0, 0.2f);
+            run.Do("frames 2");
+            Assert.Equal(0.2f, overlay.color.a);
         }
     }
 
@@ -262,6 +282,14 @@ public class TutorialTests
 
             // Scale repeats between max (1.2) and min (0.8); Blink between 1 +- 0.1, a step a frame.
             Assert.StartsWith("+-+-+-", Ends(run, GameRun.Get<Transform>("Logo"), 0.8f, 1.2f, 240));
+            // A wide range, where no frame falls within 0.01 of the end before the time is up.
+            Scale logo = GameRun.Get<Scale>("Logo");
+            logo.min = new Vector3(0.1f, 0.1f, 1);
+            logo.max = new Vector3(10, 10, 1);
+            logo.scaleDuration = 0.11f;
+            logo.gameObject.SetActive(false);
+            logo.gameObject.SetActive(true);
+            Assert.StartsWith("+-+-", Ends(run, logo.transform, 0.1f, 10, 120));
             Assert.StartsWith("+-+-", Ends(run, GameRun.Get<Transform>("Title"), 0.9f, 1.1f, 180));
         }
     }

@@ -18,7 +18,7 @@ public class R
     /// <summary>
     /// Must be kept in step with the scene names above by hand; nothing checks it.
     /// </summary>
-    public const int sceneCount = 5;
+    public const int sceneCount = 6;
 
 
     public const string backgroundMusicKey = "key_bgm";

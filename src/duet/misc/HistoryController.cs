@@ -113,7 +113,6 @@ namespace duet.misc
 
             List<GameObject> obs = new List<GameObject>();
 
-            float lastTime = 0;
             float dt = 0;
 
             // Walks newest to oldest, so the last spawned obstacle rewinds first.
@@ -139,6 +138,8 @@ namespace duet.misc
                 // No wait after the oldest item, since nothing follows it.
                 if (i != 0)
                 {
+                    // The wait before the next older item is the time gap between the two.
+                    dt = history[i].time - history[i - 1].time;
                     Debug.Log("dt: " + dt + "  && spdy" + history[i].spawnDistanceY);
                     if (i > 4)
                     {
@@ -151,11 +152,6 @@ namespace duet.misc
                     Debug.Log("dt after :" + dt);
 
                     yield return new WaitForSeconds(dt);
-                    // Sets the wait before the next older item to the time gap between spawns.
-                    // lastTime starts at 0, so the first gap is not a real spacing.
-                    dt = lastTime - history[i].time;
-
-                    lastTime = history[i].time;
                 }
 
             }

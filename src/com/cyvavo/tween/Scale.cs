@@ -143,10 +143,9 @@ namespace com.cyvavo.tween
 					// These loops stop only on distance, with no time limit.
 					while(Vector3.Distance(this.max, this.transform.localScale) >= 0.01f)
 					{
-						float amt = currentTime / this.scaleDuration;
-            			// Smoothstep easing 3t² − 2t³, unclamped: t = 0.5 gives 0.5 and t = 0.25
-            			// gives 0.156; past t = 1 it falls back, so a frame that misses the 0.01
-            			// window can pull the scale away again.
+						float amt = Mathf.Clamp01(currentTime / this.scaleDuration);
+            			// Smoothstep easing 3t² − 2t³: t = 0.5 gives 0.5 and t = 0.25 gives 0.156;
+            			// t is held at 1, so the last step lands on the target.
             			amt = (amt)*(amt)* (3 - 2*(amt));
 
 						currentTime += Time.deltaTime;
@@ -172,7 +171,7 @@ namespace com.cyvavo.tween
 					float currentTime = 0f;
 					while(Vector3.Distance(this.transform.localScale, this.min) >= 0.01f)
 					{
-						float amt = currentTime / this.scaleDuration;
+						float amt = Mathf.Clamp01(currentTime / this.scaleDuration);
 						amt = (amt)*(amt)* (3 - 2*(amt));
 
 						currentTime += Time.deltaTime;
