@@ -5,7 +5,6 @@ using UnityEngine;
 public class InternetChecker : MonoBehaviour
 {
     [SerializeField] private string pingAddress = "8.8.8.8";
-    private Ping ping;
 
     public delegate void OnCompleteCheckEvent(bool isAvailable);
     public event OnCompleteCheckEvent onCheckComplete;

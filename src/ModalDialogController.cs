@@ -32,7 +32,6 @@ public class ModalDialogController : MonoBehaviour, IModalDialog
     protected CanvasGroup canvasGroup;
 
     public GameObject overlay;
-    protected ImageTween overlayTween;
 
     public Transition transition;
 
