@@ -1,65 +1,67 @@
+using System.Collections;
+using UnityEngine;
+
 namespace duet.core.obstacle
 {
-    public struct VanishData
+    /// <summary>
+    /// Fades the obstacle sprite once it falls below vanishAtY, then hides its particles.
+    /// </summary>
+    [RequireComponent(typeof(ObstacleController))]
+    public class Vanish : MonoBehaviour
     {
-        public bool isVanish;
-        public float vanishAt;
+        public bool isVanish = false;
+        public float vanishAtY;
         public float vanishRate;
+        public ObstacleController obController;
+        public SpriteRenderer spriteRenderer;
 
-        public void Set(bool isVanish, float vanishAt, float vanishRate)
+        private void FixedUpdate()
         {
-            this.isVanish = isVanish;
-            this.vanishAt = vanishAt;
-            this.vanishRate = vanishRate;
+            ActionVanish();
         }
 
-        public void Set(VanishData data)
+        public void ActionVanish()
         {
-            this.isVanish = data.isVanish;
-            this.vanishAt = data.vanishAt;
-            this.vanishRate = data.vanishRate;
-        }
-    }
-
-    /// <summary>
-    /// Set always resets isComplete, so reusing the data restarts separation.
-    /// </summary>
-    public struct SeperateData
-    {
-        public bool isSeperate;
-        public float seperateAt;
-        public float seperateTo;
-        public float seperateSpeed;
-        public bool isComplete;
-
-        /// <summary>
-        /// Argument order is at, speed, to, which differs from the field order.
-        /// </summary>
-        public void Set(bool isSeperate, float seperateAt, float seperateSpeed, float seperateTo)
-        {
-            this.isSeperate = isSeperate;
-            this.seperateAt = seperateAt;
-            this.seperateSpeed = seperateSpeed;
-            this.seperateTo = seperateTo;
-            isComplete = false;
-        }
-    }
-
-    /// <summary>
-    /// Fields are private and have no getters here; only Set touches them.
-    /// </summary>
-    public struct ConnectData
-    {
-        private bool isConnect;
-        private float connectAt;
-        private float connectSpeed;
-
-        public void Set(bool isConnect, float connectAt, float connectSpeed)
-        {
-            this.isConnect = isConnect;
-            this.connectAt = connectAt;
-            this.connectSpeed = connectSpeed;
+            if (isVanish)
+            {
+                if (obController.rb.position.y < vanishAtY)
+                {
+                    // Once faded, alpha stays 0, so the fade does not start again while isVanish
+                    // is true.
+                    if (spriteRenderer.color.a != 0)
+                    {
+                        StartCoroutine("FadeOut");
+                    }
+                }
+            }
         }
 
+        IEnumerator FadeOut()
+        {
+            // Clearing the flag first stops FixedUpdate from starting a second fade on the next
+            // step.
+            isVanish = false;
+
+            Color c = spriteRenderer.color;
+
+            while (spriteRenderer.color.a > 0)
+            {
+                // Alpha drops by vanishRate per frame, so a rate of 0.05 takes 20 frames. A rate
+                // of zero never ends the fade.
+                c.a -= vanishRate;
+                spriteRenderer.color = c;
+
+                yield return null;
+            }
+
+            // The last step can overshoot below zero, so alpha is reset to exactly 0.
+            c.a = 0;
+            spriteRenderer.color = c;
+
+            obController.MovingParticle.gameObject.SetActive(false);
+            obController.StraightParticle.gameObject.SetActive(false);
+
+            yield break;
+        }
     }
 }
