@@ -1,9 +1,10 @@
+using CustomClass;
 using UnityEngine;
 
 public class BGMSwitch : MonoBehaviour {
   public void Switch() {
     // The toggle follows the music key, and sound effects are always set to match it.
-    if (PlayerPrefs.GetInt("key_bgm", 1) == 1) {
+    if (PlayerPrefs.GetInt(R.backgroundMusicKey, R.switchOn) == R.switchOn) {
       SwitchOff();
     } else {
       SwitchOn();
@@ -11,12 +12,12 @@ public class BGMSwitch : MonoBehaviour {
   }
 
   public void SwitchOff() {
-    PlayerPrefs.SetInt("key_bgm", 0);
-    PlayerPrefs.SetInt("key_sfx", 0);
+    PlayerPrefs.SetInt(R.backgroundMusicKey, R.switchOff);
+    PlayerPrefs.SetInt(R.soundEffectKey, R.switchOff);
   }
 
   public void SwitchOn() {
-    PlayerPrefs.SetInt("key_bgm", 1);
-    PlayerPrefs.SetInt("key_sfx", 1);
+    PlayerPrefs.SetInt(R.backgroundMusicKey, R.switchOn);
+    PlayerPrefs.SetInt(R.soundEffectKey, R.switchOn);
   }
 }

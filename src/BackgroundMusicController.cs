@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Audio;
+using CustomClass;
 
 public class BackgroundMusicController : MonoBehaviour {
   public const string bgmKey = "bgm";
@@ -31,13 +32,13 @@ public class BackgroundMusicController : MonoBehaviour {
   public bool IsBackgroundMusicEnabled {
     set {
       if (value)
-        PlayerPrefs.SetInt("key_bgm", 1);
+        PlayerPrefs.SetInt(R.backgroundMusicKey, R.switchOn);
       else
-        PlayerPrefs.SetInt("key_bgm", 0);
+        PlayerPrefs.SetInt(R.backgroundMusicKey, R.switchOff);
     }
     get {
       // The default is 1, so music counts as on until the player switches it off.
-      return PlayerPrefs.GetInt("key_bgm", 1) == 1 ? true : false;
+      return PlayerPrefs.GetInt(R.backgroundMusicKey, R.switchOn) == R.switchOn ? true : false;
     }
   }
 

@@ -1,3 +1,4 @@
+using CustomClass;
 using UnityEngine;
 
 public class PlayerDataController {
@@ -15,11 +16,11 @@ public class PlayerDataController {
         set
         {
             // PlayerPrefs keeps these values between runs; the high score key is HighestScore.
-            PlayerPrefs.SetInt("PlayCount", value);
+            PlayerPrefs.SetInt(R.keyCountPlay, value);
         }
         get
         {
-            return PlayerPrefs.GetInt("PlayCount", 0);
+            return PlayerPrefs.GetInt(R.keyCountPlay, 0);
         }
     }
 
@@ -27,11 +28,11 @@ public class PlayerDataController {
     {
         set
         {
-            PlayerPrefs.SetInt("MaxLevelReached", value);
+            PlayerPrefs.SetInt(R.keyMaxLevelReached, value);
         }
         get
         {
-            return PlayerPrefs.GetInt("MaxLevelReached", 0);
+            return PlayerPrefs.GetInt(R.keyMaxLevelReached, 0);
         }
     }
 
@@ -39,11 +40,11 @@ public class PlayerDataController {
     {
         set
         {
-            PlayerPrefs.SetInt("HighestScore", value);
+            PlayerPrefs.SetInt(R.keyHighScore, value);
         }
         get
         {
-            return PlayerPrefs.GetInt("HighestScore", 0);
+            return PlayerPrefs.GetInt(R.keyHighScore, 0);
         }
     }
 	

@@ -1,9 +1,10 @@
+using CustomClass;
 using UnityEngine;
 
 public class SoundEffectSwitch : MonoBehaviour {
   public void Switch() {
     // The default is 1, so sound effects count as on until switched off.
-    if (PlayerPrefs.GetInt("key_sfx", 1) == 1) {
+    if (PlayerPrefs.GetInt(R.soundEffectKey, R.switchOn) == R.switchOn) {
       SwitchOff();
     } else {
       SwitchOn();
@@ -11,10 +12,10 @@ public class SoundEffectSwitch : MonoBehaviour {
   }
 
   public void SwitchOff() {
-    PlayerPrefs.SetInt("key_sfx", 0);
+    PlayerPrefs.SetInt(R.soundEffectKey, R.switchOff);
   }
 
   public void SwitchOn() {
-    PlayerPrefs.SetInt("key_sfx", 1);
+    PlayerPrefs.SetInt(R.soundEffectKey, R.switchOn);
   }
 }

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using CustomClass;
 
 namespace duet.util { 
     public class LoadOnClick : MonoBehaviour
@@ -9,8 +10,8 @@ namespace duet.util {
         /// <summary>
         /// Static, so these survive scene loads and are shared by every instance.
         /// </summary>
-        private static string prevScene = "main";
-        private static string nextScene = "main";
+        private static string prevScene = R.sceneMain;
+        private static string nextScene = R.sceneMain;
 
         public GameObject ui;
         public GameObject gameplayLoadingVFX;
@@ -24,7 +25,7 @@ namespace duet.util {
                 ui.SetActive(false);
 
             }
-            SceneManager.LoadScene("gameEndless");
+            SceneManager.LoadScene(R.sceneGame);
         }
 
         public void LoadLevel()
@@ -35,7 +36,7 @@ namespace duet.util {
                 ui.SetActive(false);
 
             }
-            SceneManager.LoadScene("gameLevel");
+            SceneManager.LoadScene(R.sceneLevelGame);
         }
 
         public void LoadLevel(int level, int difficulty)
@@ -60,7 +61,7 @@ namespace duet.util {
 
         private IEnumerator LoadGameplay()
         {
-            AsyncOperation async = SceneManager.LoadSceneAsync("gameEndless");
+            AsyncOperation async = SceneManager.LoadSceneAsync(R.sceneGame);
 
             while (!async.isDone)
             {
@@ -70,7 +71,7 @@ namespace duet.util {
 
         private IEnumerator LoadLevelPlay()
         {
-            AsyncOperation async = SceneManager.LoadSceneAsync("gameLevel");
+            AsyncOperation async = SceneManager.LoadSceneAsync(R.sceneLevelGame);
 
             while (!async.isDone)
             {
@@ -80,7 +81,7 @@ namespace duet.util {
 
         public void LoadHome()
         {
-            SceneManager.LoadScene("main");
+            SceneManager.LoadScene(R.sceneMain);
         }
 
         public void LoadLevelSelect()
@@ -90,7 +91,7 @@ namespace duet.util {
 
         public void LoadCredits()
         {
-            SceneManager.LoadScene("credit");
+            SceneManager.LoadScene(R.sceneCredit);
         }
 
         public void LoadTutorial()
@@ -101,7 +102,7 @@ namespace duet.util {
 
         private IEnumerator LoadTutorialPlay()
         {
-            AsyncOperation async = SceneManager.LoadSceneAsync("tutorial");
+            AsyncOperation async = SceneManager.LoadSceneAsync(R.sceneTutorial);
 
             while (!async.isDone)
             {
