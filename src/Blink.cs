@@ -32,13 +32,12 @@ public class Blink : MonoBehaviour {
 	/// </summary>
 	public void BlinkMotion()
 	{
-		float btSpeed = speed;
 		Vector3 tempScale = transform.localScale;
 
 		if(dir == 1)
 		{
-			tempScale.x += btSpeed;
-			tempScale.y += btSpeed;
+			tempScale.x += speed;
+			tempScale.y += speed;
 
 			if(tempScale.x > max)
 			{
@@ -47,8 +46,8 @@ public class Blink : MonoBehaviour {
 		}
 		else
 		{
-			tempScale.x -= btSpeed;
-			tempScale.y -= btSpeed;
+			tempScale.x -= speed;
+			tempScale.y -= speed;
 
 			if(tempScale.x < min)
 			{

@@ -7,7 +7,7 @@ public class GameInitializer : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        float windowAspect = (float)Screen.width / (float)Screen.height;
+        float windowAspect = (float)Screen.width / Screen.height;
 
         float scaleHeight = windowAspect / targetAspect;
         Camera camera = GetComponent<Camera>();

@@ -46,8 +46,7 @@ public class ObstacleColorControler : MonoBehaviour
 
     public void ChangeColorRandom()
     {
-        int index = Random.Range(0, colors.Length);
-        ChangeColor(index);
+        ChangeColor(Random.Range(0, colors.Length));
     }
 
     /// <summary>

@@ -4,13 +4,13 @@ using UnityEngine;
 public class PlayerExplosionController : MonoBehaviour {
   public GameObject[] balls;
   public GameObject[] explosion;
-  GameObject tmpExplosion;
+  GameObject currentExplosion;
 
   public void Explode(int id) {
-    // tmpExplosion is shared, so a second Explode within 3 s overwrites it and the first explosion
-    // is never destroyed.
-    tmpExplosion = Instantiate(explosion[id], balls[id].transform.position, Quaternion.identity) as GameObject;
-    tmpExplosion.transform.parent = balls[id].transform;
+    // currentExplosion is shared, so a second Explode within 3 s overwrites it and the first
+    // explosion is never destroyed.
+    currentExplosion = Instantiate(explosion[id], balls[id].transform.position, Quaternion.identity);
+    currentExplosion.transform.parent = balls[id].transform;
 
     StartCoroutine("DestroyExplosion");
   }
@@ -19,9 +19,6 @@ public class PlayerExplosionController : MonoBehaviour {
   IEnumerator DestroyExplosion() {
     yield return new WaitForSeconds(3.0f);
 
-    while (true) {
-      Destroy(tmpExplosion);
-      break;
-    }
+    Destroy(currentExplosion);
   }
 }

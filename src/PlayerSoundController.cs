@@ -7,7 +7,6 @@ public class PlayerSoundController : MonoBehaviour {
   float volumeLowRange = 0.5f;
   [SerializeField]
   float volumeHighRange = 1.0f;
-  float volume;
 
   AudioSource audSource;
 
@@ -18,8 +17,7 @@ public class PlayerSoundController : MonoBehaviour {
   public void PlayDeadSound() {
     if (SoundStatus.IsSoundEffectOn()) {
       // A random volume makes repeated deaths sound less the same.
-      volume = Random.Range(volumeLowRange, volumeHighRange);
-      audSource.PlayOneShot(deadSoundClip, volume);
+      audSource.PlayOneShot(deadSoundClip, Random.Range(volumeLowRange, volumeHighRange));
     }
   }
 }

@@ -42,9 +42,8 @@ namespace duet.core.obstacle
         public void ActionFall()
         {
             // Inside FixedUpdate, deltaTime is the fixed step, so speed is in units per second.
-            float dfy = fallSpeed * Time.deltaTime;
             Vector3 nextPos = rb.transform.position;
-            nextPos.y -= dfy;
+            nextPos.y -= fallSpeed * Time.deltaTime;
 
             rb.MovePosition(nextPos);
         }

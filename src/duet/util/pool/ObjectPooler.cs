@@ -36,7 +36,7 @@ namespace duet.util.pool
 
                 for (int i = 0; i < pool.size; i++)
                 {
-                    GameObject obj = Instantiate(pool.prefab) as GameObject;
+                    GameObject obj = Instantiate(pool.prefab);
                     obj.SetActive(false);
                     objectPool.Enqueue(obj);
                 }
@@ -68,7 +68,7 @@ namespace duet.util.pool
 
                 for (int n = 0; n < this.pools[i].size; n++)
                 {
-                    GameObject obj = Instantiate(pools[i].prefab) as GameObject;
+                    GameObject obj = Instantiate(pools[i].prefab);
                     obj.SetActive(false);
                     pool.Enqueue(obj);
                 }
@@ -90,8 +90,7 @@ namespace duet.util.pool
         {
             if (!poolDictionary.ContainsKey(tag))
             {
-                Queue<GameObject> pool = new Queue<GameObject>();
-                this.poolDictionary.Add(tag, pool);
+                this.poolDictionary.Add(tag, new Queue<GameObject>());
             }
 
             this.poolDictionary[tag].Enqueue(obj);
