@@ -1,5 +1,5 @@
-// The menu's jobs (../shared/JOBS.md 1 to 5 and 7) driven through the host as a user's commands
-// would, then the rules they rest on: the saved tutorial mark, the endless bar and Escape.
+// The menu driven through the host as a user's commands would, then the rules it rests on: the
+// saved tutorial mark, the endless bar and Escape.
 using System.IO;
 using System.Linq;
 using GoogleMobileAds.Api;

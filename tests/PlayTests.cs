@@ -1,5 +1,5 @@
-// Play (../shared/JOBS.md 8 to 13 and 19 to 22) through the host's builders and runner, entered from
-// the menu as a user would (tutorial done, "Start"), then the rules play rests on.
+// Play through the host's builders and runner, entered from the menu as a user would (tutorial
+// done, "Start"), then the rules play rests on.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,5 +1,5 @@
-// The tutorial and the components that buttons and animation events call (JOBS.md 6, 14 to 18, 23),
-// driven through the host's scenes and runner as a user's commands would.
+// The tutorial and the components that buttons and animation events call, driven through the host's
+// scenes and runner as a user's commands would.
 using System;
 using System.Collections.Generic;
 using System.IO;
