@@ -310,7 +310,7 @@ public static class Scenes
         Accelerate accelerate = shape.AddComponent<Accelerate>();
         accelerate.fall = fall;
         accelerate.startY = 1;
-        accelerate.Update(1, 4, Accelerate.FACTOR_STANDARD, 0, 2);
+        accelerate.UpdateAcceleration(1, 4, Accelerate.FACTOR_STANDARD, 0, 2);
         accelerate.IsAccelerate = true;
         Rotate rotate = shape.AddComponent<Rotate>();
         Set(rotate, "isRotable", true);

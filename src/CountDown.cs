@@ -23,11 +23,11 @@ public class CountDown : MonoBehaviour {
 	}
 
 	IEnumerator ActionCountDown() {
-		float temp = 0;
+		float elapsed = 0;
 		
-		while (temp < time) {
+		while (elapsed < time) {
 			// Uses scaled time, so the count stops while Time.timeScale is 0.
-			temp = temp + Time.deltaTime;
+			elapsed = elapsed + Time.deltaTime;
 			yield return null;
 		}
 

@@ -12,11 +12,11 @@ public class DynamicSeedInput : MonoBehaviour
         int seed = 3537;
         try
         {
-            int num = int.Parse(input.text);
+            int typedSeed = int.Parse(input.text);
             Debug.Log("here");
-            if(num > 0)
+            if(typedSeed > 0)
             {
-                seed = num;
+                seed = typedSeed;
             }
             Debug.Log("seed: " + seed);
         }

@@ -38,7 +38,7 @@ public class Fade : MonoBehaviour {
 
 	private IEnumerator ActionFadeIn()
 	{
-		this.isFadingOut = true;
+		this.isFadingIn = true;
 		float activeFadeInTime = 0f;
 
 		Color currentColor = this.spriteRenderer.color;
@@ -57,7 +57,7 @@ public class Fade : MonoBehaviour {
 			yield return null;
 		}
 
-		this.isFadingOut = false;
+		this.isFadingIn = false;
 		yield break;
 	}
 

@@ -54,7 +54,7 @@ public class GameController : MonoBehaviour {
 	private List<GameObject> spawnObstacles;
 	private int levelIndex;
 	private int chapterIndex;
-	private int obstacleID;
+	private int resumeObstacleIndex;
 	private Random.State randState;
 	private bool isGameOver;
 	private bool isRespawning;
@@ -97,10 +97,10 @@ public class GameController : MonoBehaviour {
 		this.uiController.extraLifeDialogController.countDown.OnCompleteCountDown += this.OnCountDownCompleteHandler;
 
 		// Looked up by name. The banner ad is hidden only when that object exists in the scene.
-		GameObject indesctructable = GameObject.Find("Indestructable");
-		if(indesctructable != null)
+		GameObject indestructible = GameObject.Find("Indestructable");
+		if(indestructible != null)
 		{
-			this.bannerAdController = indesctructable.GetComponent<BannerAdController>();
+			this.bannerAdController = indestructible.GetComponent<BannerAdController>();
 			this.bannerAdController.HideBannerAd();
 		}
 
@@ -135,8 +135,7 @@ public class GameController : MonoBehaviour {
 		this.bgMusicController.StartBackgroundMusic();
 		this.bgMusicController.ChangeMusic ();
 
-		bool currentState = true;
-		this.scoreController.IsUpdateScore = currentState;
+		this.scoreController.IsUpdateScore = true;
 
 		this.uiController.ShowPlayingMenu();
 
@@ -206,15 +205,13 @@ public class GameController : MonoBehaviour {
 	}
 		
 
-	private void PlayerLoose ()
+	private void PlayerLose ()
 	{
 		this.isGameOver = true;
 		this.uiController.gameOverModal.Open();
 		int finalScore = this.scoreController.Score;
 		GooglePlayGamesController.AddScoreToLeaderBoard( LEADERBOARD_ID, finalScore);
-		int currentHighscore = ScoreController.HighScore;
-		if (finalScore > currentHighscore) {
-			currentHighscore = finalScore;
+		if (finalScore > ScoreController.HighScore) {
 			ScoreController.HighScore = finalScore;
 		}
 	}
@@ -264,9 +261,9 @@ public class GameController : MonoBehaviour {
 				gravity = obGroup.GroupGravity;
 				playerController.Gravity = this.gravity;
 
-				// obstacleID is set by a hit to the start of the hit obstacle's group. The resumed
-				// chapter restarts from that group, and later chapters start from 0.
-				for (int j = obstacleID; j < obGroup.Count; j++) 
+				// resumeObstacleIndex is set by a hit to the start of the hit obstacle's group. The
+				// resumed chapter restarts from that group, and later chapters start from 0.
+				for (int j = resumeObstacleIndex; j < obGroup.Count; j++) 
 				{
 					if (scoreController.Score >= chapterScoreThreshold) 
 					{
@@ -306,7 +303,7 @@ public class GameController : MonoBehaviour {
 					SpawnObstacle(ob, i, j, extraTime);
 				}
 
-				this.obstacleID = 0;
+				this.resumeObstacleIndex = 0;
 			}
 
 			// The scripted chapters run only once per scene. After a revive, GameLoop goes
@@ -330,7 +327,7 @@ public class GameController : MonoBehaviour {
 		Random.state = this.randState;
 		// The checkpoint is taken at each 30-obstacle chapter boundary. It becomes randState only
 		// once the score has also advanced by 30 since the last commit.
-		Random.State nextSate = Random.state;
+		Random.State nextState = Random.state;
 		while(!isGameOver)
 		{
 			// Every 30 dynamic obstacles count as one chapter. chapterIndex and
@@ -340,7 +337,7 @@ public class GameController : MonoBehaviour {
 			{
 				chapterIndex++;
 				dynamicObstacleIndex = 0;
-				nextSate = Random.state;
+				nextState = Random.state;
 				// Adds a gap before the next chapter's first obstacle, scaled by fall speed. For
 				// example, gravity 5 gives 3 extra seconds.
 				waitTimeExtension = 15 / gravity;
@@ -349,7 +346,7 @@ public class GameController : MonoBehaviour {
 			if (scoreController.Score - startScore >= 30)
 			{
 				startScore = scoreController.Score;
-				randState = nextSate;
+				randState = nextState;
 			}
 
 			int dynamicGroupIndex = Random.Range(0, this.levelData.GetDynamicObstacleGroupCount());
@@ -362,10 +359,10 @@ public class GameController : MonoBehaviour {
 				continue;
 			}
 
-			DynamicObstacleGroup dog = this.levelData.GetDynamicObstacleGroup(dynamicGroupIndex);
-			gravity = dog.GroupGravity;
+			DynamicObstacleGroup dynamicGroup = this.levelData.GetDynamicObstacleGroup(dynamicGroupIndex);
+			gravity = dynamicGroup.GroupGravity;
 			playerController.Gravity = this.gravity;
-			int repCount = dog.maxRepeat;
+			int repCount = dynamicGroup.maxRepeat;
 			//Make hyper symmetry from the property obstacles
 			if(repCount > 1)
 			{
@@ -375,11 +372,11 @@ public class GameController : MonoBehaviour {
 				repCount = repCount < 60 ? repCount / 10 : 1;
 			}
 
-			for (int rep = dog.minRepeat; (rep < repCount) && (rep < dog.maxRepeat); rep++)
+			for (int rep = dynamicGroup.minRepeat; (rep < repCount) && (rep < dynamicGroup.maxRepeat); rep++)
 			{	
-				for (int i = 0; i < dog.Count; i++) 
+				for (int i = 0; i < dynamicGroup.Count; i++) 
 				{
-					ob = dog.Get (i);
+					ob = dynamicGroup.Get (i);
 					dy = ob.spawnDistanceY;
 
 					float extraTime = 0;
@@ -398,7 +395,7 @@ public class GameController : MonoBehaviour {
 					if (dy != 0f)
 					{
 						float spawnTime =Time.time;;
-						float waitTime = dy / dog.GroupGravity + waitTimeExtension;
+						float waitTime = dy / dynamicGroup.GroupGravity + waitTimeExtension;
 
 						//Hyper symmetry obstacle starting correction - repeat project is not starting from the sync point.
 						if (i == 0)
@@ -412,7 +409,7 @@ public class GameController : MonoBehaviour {
 						// it is set.
 						waitTimeExtension = 0;
 						//Not wait if the dynamic obstacle was spawned
-						if (dynamicObstacleIndex >= this.obstacleID) 
+						if (dynamicObstacleIndex >= this.resumeObstacleIndex) 
 						{
 							yield return new WaitForSeconds (waitTime);
 						}
@@ -423,18 +420,18 @@ public class GameController : MonoBehaviour {
 					//Skip spawning the generatedObstacle
 					// 	- If this corressponding instance of obstacle was spawned already.
 					//Continue generate this sequence properly.
-					if (dynamicObstacleIndex >= this.obstacleID) {
+					if (dynamicObstacleIndex >= this.resumeObstacleIndex) {
 						SpawnObstacle (ob, chapterIndex, dynamicObstacleIndex, extraTime);
 						// Once replay reaches the resume point, this resets to 0 so every later
 						// obstacle spawns normally.
-						this.obstacleID = 0;
+						this.resumeObstacleIndex = 0;
 					}
 
 					dynamicObstacleIndex++;
 				}					
 			}
 			//Last object in the property, we should use it to correct the waitTime before next property starts.
-			minWaitTime = dog.minSpawnDistanceY / dog.GroupGravity;
+			minWaitTime = dynamicGroup.minSpawnDistanceY / dynamicGroup.GroupGravity;
 			prevIndex = dynamicGroupIndex;
 		}
 
@@ -532,7 +529,7 @@ public class GameController : MonoBehaviour {
 		}
 		else
 		{
-			PlayerLoose();
+			PlayerLose();
 		}
 
 	}
@@ -555,7 +552,7 @@ public class GameController : MonoBehaviour {
 	public void ShowAd()
 	{
 		// At most two rewarded videos per round, since the count is reset in Start. After that the
-		// game over goes straight to PlayerLoose.
+		// game over goes straight to PlayerLose.
 		if(this.adController.awardVideoWatchCount < 2){
 			if(this.adController.IsShowAwardVideo(scoreController.Score) && this.adController.awardedVideoAdController.IsReady())
 			{
@@ -577,7 +574,7 @@ public class GameController : MonoBehaviour {
 			}
 		}
 
-		this.PlayerLoose();
+		this.PlayerLose();
 	}
 
 
@@ -601,27 +598,27 @@ public class GameController : MonoBehaviour {
 	/// <param name="ob">Obstacle data.</param>
 	/// <param name="chapter">Chapter index.</param>
 	/// <param name="index">Obstacle index.</param>
-	/// <param name="yPositionCorrectionFactor">Time passed beyond the waiting time.</param>
+	/// <param name="extraTime">Time passed beyond the waiting time.</param>
 	/// <returns>Nothing</returns>
-	private void SpawnObstacle (Obstacle ob, int chapter, int index, float yPositionCorrectionFactor)
+	private void SpawnObstacle (Obstacle ob, int chapter, int index, float extraTime)
 	{
 		#region Spawning object from pool.
 
 		GameObject spawnedObject = this.objPool.Get(Obstacle.GetTag(ob.type));
 		ObstacleController controller = spawnedObject.GetComponent<ObstacleController>();
 
-		Vector3 spawnPosition = (Vector3)ob.position.GetPosition();
+		Vector3 spawnPosition = ob.position.GetPosition();
 		//Changing y position due to the delay
 		if(ob.isAccelerate)
 		{
 			// Shifts the spawn point by how far the obstacle would have moved during the
 			// overshoot, so spacing between obstacles stays as authored. Accelerating obstacles
 			// use their starting speed accMinG.
-			spawnPosition.y += yPositionCorrectionFactor * ob.accMinG;
+			spawnPosition.y += extraTime * ob.accMinG;
 		}
 		else
 		{
-			spawnPosition.y += yPositionCorrectionFactor * ob.g;
+			spawnPosition.y += extraTime * ob.g;
 		}
 
 		controller.Teleport(spawnPosition);
@@ -727,7 +724,7 @@ public class GameController : MonoBehaviour {
 		#endregion
 
 		//Mark obstacle shifting
-		this.obstacleID++;
+		this.resumeObstacleIndex++;
 
 		// Drops entries that went inactive (returned to the pool) before adding the new one, so
 		// the list holds only live obstacles for ClearSpawnObjects.
@@ -770,7 +767,7 @@ public class GameController : MonoBehaviour {
 		this.levelIndex = info.level;
 		// Rewinds to the first obstacle of the hit obstacle's group, so replay restarts the whole
 		// group.
-		this.obstacleID = info.index - info.indexInGroup;
+		this.resumeObstacleIndex = info.index - info.indexInGroup;
 
 		this.hitMemoryController.OnHitMemoryGenerated(playerID, o.GetComponent<ObstacleController>(), c.x, c.y);
 
@@ -795,7 +792,7 @@ public class GameController : MonoBehaviour {
 	{
 		if(this.isGameOver)
 		{
-			this.PlayerLoose();
+			this.PlayerLose();
 		}
 		else if(this.isGamePaused)
 		{
@@ -818,7 +815,7 @@ public class GameController : MonoBehaviour {
 			AppStart.Instance.GameOverCountThisSession++;
 			Debug.Log("increasing game over count "+ AppStart.Instance.GameOverCountThisSession );
 		}
-		this.PlayerLoose();
+		this.PlayerLose();
 	}
 
 	public void OnGameoverModalCloseEventHandler()

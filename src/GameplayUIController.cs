@@ -25,7 +25,7 @@ public class GameplayUIController : MonoBehaviour {
 	bool isShowLevelCompleteMenu = false;
 	bool isShowLevelFailedMenu = false;
 	bool isShowScoreMenu = false;
-	bool isShowIsShowExtraLifeMenu = false;
+	bool isShowExtraLifeMenu = false;
 
 	// Update is called once per frame
 	void Update () {
@@ -33,7 +33,7 @@ public class GameplayUIController : MonoBehaviour {
 			playingMenu.SetActive(isShowPlayingMenu);
 			pausedMenu.SetActive(isShowPausedMenu);
 			ScoreMenu.SetActive(isShowScoreMenu);
-			ExtraLifeMenu.SetActive(isShowIsShowExtraLifeMenu);
+			ExtraLifeMenu.SetActive(isShowExtraLifeMenu);
 
 			isUIChanged = false;
 		}
@@ -41,7 +41,7 @@ public class GameplayUIController : MonoBehaviour {
 
 	public void ShowPlayingMenu() {
 		isShowPlayingMenu = true; isShowPausedMenu = false;
-		isShowLevelCompleteMenu = false; isShowLevelFailedMenu = false; isShowScoreMenu = false; isShowIsShowExtraLifeMenu = false;
+		isShowLevelCompleteMenu = false; isShowLevelFailedMenu = false; isShowScoreMenu = false; isShowExtraLifeMenu = false;
 		isUIChanged = true;
 	}
 
@@ -62,12 +62,12 @@ public class GameplayUIController : MonoBehaviour {
 		ExtraLifeMenu.SetActive(false);
 	}
 
-	public void ShowScoreMenu(int score, int highSore) {
+	public void ShowScoreMenu(int score, int highScore) {
 		playingMenu.SetActive(false);
 		pausedMenu.SetActive(false);
 		ScoreMenu.SetActive(true);
 		txtFinalScore.text = (score).ToString();
-		txtBestScore.text = "BEST  " + highSore.ToString();
+		txtBestScore.text = "BEST  " + highScore.ToString();
 		ExtraLifeMenu.SetActive(false);
 	}
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class InstructionController : MonoBehaviour {
   public Text txtInstruction;
   Color txtColor;
-  string text;
+  string pendingText;
 
   // Use this for initialization
   void Start() {
@@ -15,14 +15,14 @@ public class InstructionController : MonoBehaviour {
   }
 
   public void ShowInstruction(string text) {
-    this.text = text;
+    this.pendingText = text;
     // The old text fades out first. New text is set only after that, and FadeOutText then starts
     // the fade-in.
     StartCoroutine("FadeOutText");
   }
 
   public void HideInstruction() {
-    this.text = null;
+    this.pendingText = null;
     StartCoroutine("FadeOutText");
   }
 
@@ -57,9 +57,9 @@ public class InstructionController : MonoBehaviour {
 
     txtColor = new Color(1f, 1f, 1f, 0f);
     // A hide leaves no text, so it stays faded out.
-    if (text == null)
+    if (pendingText == null)
       yield break;
-    txtInstruction.text = text;
+    txtInstruction.text = pendingText;
 
     StartCoroutine("FadeInText");
   }

@@ -43,7 +43,7 @@ public partial class LevelData : MonoBehaviour
 
   public void Initiate()
   {
-    InitChapers();
+    InitChapters();
   }
 
   public ObstacleGroup GetChapter(int index)
@@ -71,12 +71,12 @@ public partial class LevelData : MonoBehaviour
     float random = Random.value;
     // Squaring a value in [0, 1] skews it toward 0; e.g. 0.5 gives 0.25, so low 0 and high 10
     // give 2.5, which rounds to 2.
-    float non_random = Mathf.Pow(random, 2) * (high - low);
+    float skewed = Mathf.Pow(random, 2) * (high - low);
     // The result stays within low..high inclusive, because Random.value can return 1.
-    return  Mathf.RoundToInt(non_random) + low; 
+    return  Mathf.RoundToInt(skewed) + low; 
   }
 
-  private void InitChapers()
+  private void InitChapters()
   {
     v2ObGroups = BuildChapters();
     dynamicGroups = BuildDynamicGroups();

@@ -83,7 +83,7 @@ public partial class LevelDataV2 : MonoBehaviour
 	/// <summary>
 	/// The chapters are the ones LevelData plays, built by LevelData.
 	/// </summary>
-	private void InitChapers()
+	private void InitChapters()
 	{
 		v2ObGroups = LevelData.BuildChapters();
 	}
@@ -114,7 +114,7 @@ public partial class LevelDataV2 : MonoBehaviour
 	{
 		// Chapters must be built before levels, because InitLevels reads v2ObGroups and
 		// groupPerLevel.
-		InitChapers();
+		InitChapters();
 		InitLevels();
 	}
 
@@ -139,11 +139,8 @@ public partial class LevelDataV2 : MonoBehaviour
 	/// </summary>
 	public int NonUniformRandom(int low, int high)
 	{
-		float f = Random.value;
-		float fv = Mathf.Pow(f, 2.0f) * (high - low);
-		int x = Mathf.RoundToInt(fv) + low;
-
-		return x;
+		float skewed = Mathf.Pow(Random.value, 2.0f) * (high - low);
+		return Mathf.RoundToInt(skewed) + low;
 	}
 
 	public int GetLevelCount()

@@ -20,36 +20,36 @@ public class LevelMenuUIController : MonoBehaviour {
 
 		// A value of -1 locks every button until the tutorial is done.
 		int levelReached = LevelController.IsTutorialComplete ? LevelController.Instance.LevelReached : -1;
-		Vector3 buttonScale = new Vector3(1, 1, 1);
+		Vector3 buttonScale = Vector3.one;
 
 		// Builds 32 buttons, for level indexes 0 to 31.
 		for (int i = 0; i <= 31; i++) {
-			GameObject temp = (GameObject) Instantiate(buttonPrefab);
-			temp.transform.SetParent(buttonPanel.transform);
-			temp.transform.localScale = buttonScale;
+			GameObject buttonObject = Instantiate(buttonPrefab);
+			buttonObject.transform.SetParent(buttonPanel.transform);
+			buttonObject.transform.localScale = buttonScale;
 
-			duet.ui.LevelSelectButtonController button = temp.GetComponent<duet.ui.LevelSelectButtonController>();
+			duet.ui.LevelSelectButtonController button = buttonObject.GetComponent<duet.ui.LevelSelectButtonController>();
 
 			button.level = i;
 			button.loadOnClick = loadOnClick;
 			// The label is the index plus 2, the same as the in-game level text.
-			button.SetText((i + 1 + 1).ToString());
+			button.SetText((i + 2).ToString());
 
 			// Levels below the one reached are open; the reached level is open and pulses; higher
 			// ones are locked and unlabelled.
 			if (i < levelReached) {
-				temp.GetComponent<Button>().interactable = true;
-				temp.GetComponent<duet.ui.LevelSelectButtonScaler>().isAnimate = false;
-				temp.GetComponent<duet.ui.LevelSelectButtonController>().Deselect();
+				buttonObject.GetComponent<Button>().interactable = true;
+				buttonObject.GetComponent<duet.ui.LevelSelectButtonScaler>().isAnimate = false;
+				buttonObject.GetComponent<duet.ui.LevelSelectButtonController>().Deselect();
 			} else if (i > levelReached) {
-				temp.GetComponent<Button>().interactable = false;
+				buttonObject.GetComponent<Button>().interactable = false;
 				button.SetText(string.Empty);
-				temp.GetComponent<duet.ui.LevelSelectButtonScaler>().isAnimate = false;
-				temp.GetComponent<duet.ui.LevelSelectButtonController>().Deselect();
+				buttonObject.GetComponent<duet.ui.LevelSelectButtonScaler>().isAnimate = false;
+				buttonObject.GetComponent<duet.ui.LevelSelectButtonController>().Deselect();
 			} else if (i == levelReached) {
-				temp.GetComponent<Button>().interactable = true;
-				temp.GetComponent<duet.ui.LevelSelectButtonScaler>().isAnimate = true;
-				temp.GetComponent<duet.ui.LevelSelectButtonController>().Select();
+				buttonObject.GetComponent<Button>().interactable = true;
+				buttonObject.GetComponent<duet.ui.LevelSelectButtonScaler>().isAnimate = true;
+				buttonObject.GetComponent<duet.ui.LevelSelectButtonController>().Select();
 			}
 		}
 	}

@@ -42,9 +42,9 @@ public class MainMenuUIController : MonoBehaviour {
 			endlessImage.sprite = endlessLocked;
 		}
 
-		GameObject bannerController = GameObject.Find("Indestructable");
-		if (bannerController != null) {
-			bannerController.GetComponent<BannerAdController>().ShowBannerAd();
+		GameObject indestructible = GameObject.Find("Indestructable");
+		if (indestructible != null) {
+			indestructible.GetComponent<BannerAdController>().ShowBannerAd();
 		}
 	}
 
@@ -57,7 +57,7 @@ public class MainMenuUIController : MonoBehaviour {
 	/// otherwise the unlock dialog opens.
 	/// </summary>
 	public void PlayEndless() {
-		if (LevelController.Instance.LevelReached >= 14) {
+		if (LevelController.Instance.IsEndlessUnlocked()) {
 			LevelController.PlayDynamic(false);
 			loadOnClick.LoadEndless();
 		} else {

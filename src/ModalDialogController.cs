@@ -71,9 +71,9 @@ public class ModalDialogController : MonoBehaviour, IModalDialog
         return isAutoClose;
     }
 
-    public void SetAutoClose(bool flag)
+    public void SetAutoClose(bool autoClose)
     {
-        this.isAutoClose = flag;
+        this.isAutoClose = autoClose;
     }
 
     public bool IsOpen()

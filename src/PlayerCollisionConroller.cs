@@ -13,10 +13,10 @@ public class PlayerCollisionConroller : MonoBehaviour {
     Vector3 location = new Vector3(contacts[0].point.x, contacts[0].point.y, 0);
 
     // map the splatter into the obstacle's position;
-    Vector3 mapVector = location - other.gameObject.transform.position;
+    Vector3 hitOffset = location - other.gameObject.transform.position;
     // The offset is measured from the obstacle origin and raised by 0.2. AddHitSplatter uses only
     // its x value.
-    mapVector.y += 0.2f;
+    hitOffset.y += 0.2f;
 
     if (other.gameObject.CompareTag("Obstacle")) {
       // The player is marked dead before the event fires, so listeners see it as dead.
@@ -24,7 +24,7 @@ public class PlayerCollisionConroller : MonoBehaviour {
       playerController.PlayerDied(id);
 
       // trigger the event
-      playerController.EventController.FirePlayerHitObstacle(other.transform.gameObject, mapVector, id);
+      playerController.EventController.FirePlayerHitObstacle(other.transform.gameObject, hitOffset, id);
     }
   }
 }

@@ -107,13 +107,13 @@ public class PlayerController : MonoBehaviour {
   public void Rotate(float angle) {
     float deltaRotation = angle * Time.deltaTime;
 
-    int returnVal = GetMovement();
+    int movement = GetMovement();
 
-    if (returnVal == 0) {
+    if (movement == 0) {
       return;
     }
 
-    rb.transform.Rotate(Vector3.forward * deltaRotation * returnVal);
+    rb.transform.Rotate(Vector3.forward * deltaRotation * movement);
   }
 
   /// <summary>
@@ -215,9 +215,9 @@ public class PlayerController : MonoBehaviour {
     anim.SetInteger("id", -1);
   }
 
-  public void EnableCollision(bool flag) {
+  public void EnableCollision(bool isEnabled) {
     for (int i = 0; i < balls.Length; i++) {
-      balls[i].GetComponent<CircleCollider2D>().enabled = flag;
+      balls[i].GetComponent<CircleCollider2D>().enabled = isEnabled;
     }
   }
 }

@@ -51,9 +51,9 @@ public class TutotialController : MonoBehaviour {
 	void Start () {
 		// The banner object may be absent, for example when this scene is played directly, so it
 		// is looked up and only hidden if found.
-		GameObject bannerController = GameObject.Find("Indestructable");
-		if (bannerController != null) {
-			bannerController.GetComponent<BannerAdController>().HideBannerAd();
+		GameObject indestructible = GameObject.Find("Indestructable");
+		if (indestructible != null) {
+			indestructible.GetComponent<BannerAdController>().HideBannerAd();
 		}
 
 		escapeEventController.OnEscapeEvent += OnEscapeEventHandler;
@@ -311,41 +311,40 @@ public class TutotialController : MonoBehaviour {
 		obInfo.chapter = 0;
 		
 		// Names must match the pool keys; an unknown type falls back to the small shape.
-		string type = "ObstacleSmall";
+		string poolTag = "ObstacleSmall";
 		switch (ob.type) {
 			case Obstacle.Type.small:
-				type = "ObstacleSmall";
+				poolTag = "ObstacleSmall";
 				break;
 			case Obstacle.Type.medium:
-				type = "ObstacleMedium";
+				poolTag = "ObstacleMedium";
 				break;
 			case Obstacle.Type.square:
-				type = "ObstacleSquare";
+				poolTag = "ObstacleSquare";
 				break;
 			default:
 				break;
 		}
 
-		GameObject tempObj = ObjectPooler.GetInstance().Get(type);
+		GameObject spawnedObject = ObjectPooler.GetInstance().Get(poolTag);
 		// Kept inactive while moved and set up so the shape does not show or collide at its old
 		// pooled position.
-		tempObj.SetActive(false);
+		spawnedObject.SetActive(false);
 
-		ObstacleController tempController  = tempObj.GetComponent<ObstacleController>();
-		tempController.Teleport(ob.position.GetPosition());
-		tempController.RotateZero();
-		tempController.obstacleInfo = obInfo;
-		tempController.Gravity = g;
+		ObstacleController controller  = spawnedObject.GetComponent<ObstacleController>();
+		controller.Teleport(ob.position.GetPosition());
+		controller.RotateZero();
+		controller.obstacleInfo = obInfo;
+		controller.Gravity = g;
 
-		TrailRenderer tempTrailRenderer = tempController.StraightParticle;
-		tempTrailRenderer.gameObject.SetActive(true);
+		controller.StraightParticle.gameObject.SetActive(true);
 
-		var tempParticleRotateModule = tempController.MovingParticle.rotationOverLifetime;
-		tempParticleRotateModule.enabled = false;
+		var rotMod = controller.MovingParticle.rotationOverLifetime;
+		rotMod.enabled = false;
 
 		// Tracked so a hit can return every live shape to the pool.
-		spawnedObjects.Add(tempObj);
-		tempObj.SetActive(true);
+		spawnedObjects.Add(spawnedObject);
+		spawnedObject.SetActive(true);
 	}
 
 	private void ClearSpawnObjects() {

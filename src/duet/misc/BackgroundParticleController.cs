@@ -43,10 +43,10 @@ namespace duet.misc
         /// </summary>
         public void Randomize()
         {
-            int r = Random.Range(0, particleObjects.Length);
+            int index = Random.Range(0, particleObjects.Length);
             particleObjects[current].SetActive(false);
-            particleObjects[r].SetActive(true);
-            current = r;
+            particleObjects[index].SetActive(true);
+            current = index;
             SetCurrent(current);
         }
 

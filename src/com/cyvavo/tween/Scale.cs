@@ -25,13 +25,13 @@ namespace com.cyvavo.tween
 		public Type scaleType;
 		public bool startOnAwake;
 
-		private Vector3 tempScale;
+		private Vector3 startScale;
 
 		void Start()
 		{
 			// Start keeps the current scale, but each scaling step takes the scale again before
 			// moving.
-			this.tempScale =  this.transform.localScale;
+			this.startScale =  this.transform.localScale;
 		}
 
 		/// <summary>
@@ -61,7 +61,7 @@ namespace com.cyvavo.tween
 
 			}
 
-			this.tempScale =  this.transform.localScale;
+			this.startScale =  this.transform.localScale;
 			float currentTime = 0f;
 			// Ends near max or once the duration has passed, whichever comes first.
 			while(Vector3.Distance(this.max, this.transform.localScale) >= 0.01f && currentTime <= this.scaleDuration)
@@ -71,7 +71,7 @@ namespace com.cyvavo.tween
 
 				currentTime += Time.deltaTime;
 
-				this.transform.localScale = Vector3.Lerp(this.tempScale, this.max, amt);
+				this.transform.localScale = Vector3.Lerp(this.startScale, this.max, amt);
 
 				yield return null;
 			}
@@ -88,7 +88,7 @@ namespace com.cyvavo.tween
 				yield break;
 			}
 
-			this.tempScale =  this.transform.localScale;
+			this.startScale =  this.transform.localScale;
 			float currentTime = 0f;
 			// Ends near min or once the duration has passed, so a stalled lerp cannot run forever.
 			while(Vector3.Distance(this.transform.localScale, this.min) >= 0.01f && currentTime <= this.scaleDuration)
@@ -98,7 +98,7 @@ namespace com.cyvavo.tween
 
 				currentTime += Time.deltaTime;
 
-				this.transform.localScale = Vector3.Lerp(this.tempScale, this.min, amt);
+				this.transform.localScale = Vector3.Lerp(this.startScale, this.min, amt);
 
 				yield return null;
 			}
@@ -138,7 +138,7 @@ namespace com.cyvavo.tween
 				}
 				else
 				{
-					this.tempScale =  this.transform.localScale;
+					this.startScale =  this.transform.localScale;
 					float currentTime = 0f;
 					// These loops stop only on distance, with no time limit.
 					while(Vector3.Distance(this.max, this.transform.localScale) >= 0.01f)
@@ -149,7 +149,7 @@ namespace com.cyvavo.tween
             			amt = (amt)*(amt)* (3 - 2*(amt));
 
 						currentTime += Time.deltaTime;
-						this.transform.localScale = Vector3.Lerp(this.tempScale, this.max, amt);
+						this.transform.localScale = Vector3.Lerp(this.startScale, this.max, amt);
 
 						yield return null;
 					}
@@ -167,7 +167,7 @@ namespace com.cyvavo.tween
 				}
 				else
 				{
-					this.tempScale =  this.transform.localScale;
+					this.startScale =  this.transform.localScale;
 					float currentTime = 0f;
 					while(Vector3.Distance(this.transform.localScale, this.min) >= 0.01f)
 					{
@@ -175,7 +175,7 @@ namespace com.cyvavo.tween
 						amt = (amt)*(amt)* (3 - 2*(amt));
 
 						currentTime += Time.deltaTime;
-						this.transform.localScale = Vector3.Lerp(this.tempScale, this.min, amt);
+						this.transform.localScale = Vector3.Lerp(this.startScale, this.min, amt);
 
 						yield return null;
 					}

@@ -81,25 +81,25 @@ namespace duet.core.obstacle
         /// factor squared, so factor 2 gives 0.375 and factor 4 gives 0.469. That is scaled by maxG
         /// over the span from y0 + startY to y1.
         /// </summary>
-        public void Update(float minG, float maxG, float factor, float y0, float y1)
+        public void UpdateAcceleration(float minG, float maxG, float factor, float y0, float y1)
         {
             this.MinGravity = minG;
             this.MaxGravity = maxG;
 
-            float af;
+            float coeff;
             if (factor == FACTOR_STANDARD)
             {
-                af = 0.5f;
+                coeff = 0.5f;
             }
             else
             {
                 float k = (factor * factor);
-                af = (k - 1.0f) / (2.0f * k);
+                coeff = (k - 1.0f) / (2.0f * k);
             }
 
             // The span must be nonzero, and it is positive only when y1 is above y0 + startY.
             float diffY = y1 - (y0 + startY);
-            this.ay = af * maxG / diffY;
+            this.ay = coeff * maxG / diffY;
             this.uy = minG;
         }
 
@@ -128,7 +128,7 @@ namespace duet.core.obstacle
         IEnumerator StartAcceleration()
         {
             // Waits the time needed to fall startY at the minimum speed. Example: startY 2, uy 4
-            // gives 0.5 s. uy comes from the Update call.
+            // gives 0.5 s. uy comes from the UpdateAcceleration call.
             yield return new WaitForSeconds(startY / uy);
             isStartAcceleration = true;
         }

@@ -173,7 +173,7 @@ namespace duet.core.obstacle {
     /// <summary>
     /// Speed along z in units per second; UpdateShiftZ scales it with gravity.
     /// </summary>
-    float zFrequency = 2.4f;
+    float zFrequency = stdFrequency;
 
     [SerializeField]
     public bool isShiftZ;
@@ -406,9 +406,9 @@ namespace duet.core.obstacle {
     /// shift the object by given speed
     /// </summary>
     private float ActionShiftZ() {
-      int direction;
+      int zDirection;
       if (isCloser) {
-        direction = -1;
+        zDirection = -1;
 
         // The object moves back and forth in z between about -0.32 and 0.32, reversing once it
         // passes a limit.
@@ -416,15 +416,14 @@ namespace duet.core.obstacle {
           isCloser = false;
         }
       } else {
-        direction = 1;
+        zDirection = 1;
 
         if (transform.position.z > maxShiftZ) {
           isCloser = true;
         }
       }
 
-      float deltaZ = zFrequency * direction * Time.deltaTime;
-      return deltaZ;
+      return zFrequency * zDirection * Time.deltaTime;
     }
 
     /// <summary>
@@ -455,16 +454,16 @@ namespace duet.core.obstacle {
       // becomes infinite.
       float s = (y1 - (y0 + startY));
 
-      ay = coeff * (float)maxG / s;
+      ay = coeff * maxG / s;
       uy = minG;
     }
 
-    public void UpdateShiftX(float gravity, float dy, float dx, float startY, float gapy, int movement) {
+    public void UpdateShiftX(float gravity, float dy, float dx, float startGapY, float gapy, int movement) {
       // initial state
       sy = dy;
       sx = dx;
       this.gapy = gapy;
-      startGapy = startY;
+      startGapy = startGapY;
       shiftXDirection = movement;
 
       // the V that times a half time t

@@ -17,13 +17,13 @@ namespace duet.core.obstacle
         public int indexInGroup;
         public Color color;
 
-        private ObstacleInformation(Obstacle.Type t, int l, int c, int i, Color clr)
+        private ObstacleInformation(Obstacle.Type type, int level, int chapter, int index, Color color)
         {
-            this.type = t;
-            this.level = l;
-            this.chapter = c;
-            this.index = i;
-            this.color = clr;
+            this.type = type;
+            this.level = level;
+            this.chapter = chapter;
+            this.index = index;
+            this.color = color;
             indexInGroup = 0;
         }
 

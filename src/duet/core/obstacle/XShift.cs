@@ -46,7 +46,7 @@ namespace duet.core.obstacle
         {
             if (isShift && startShifting)
             {
-                ShiftX2();
+                ShiftX();
             }
         }
 
@@ -58,7 +58,7 @@ namespace duet.core.obstacle
             }
         }
 
-        public void Update(float gravity, float dy, float dx, float startY, float gapy, int movement)
+        public void UpdateShiftX(float gravity, float dy, float dx, float startY, float gapy, int movement)
         {
             // initial state
             g = gravity;
@@ -74,7 +74,7 @@ namespace duet.core.obstacle
             // V = at = sqrt(2s)
             float v = Mathf.Sqrt(2 * s / g);
 
-            // vx here is a speed per second because ShiftX2 multiplies it by deltaTime.
+            // vx here is a speed per second because ShiftX multiplies it by deltaTime.
             vx = v * g;
         }
 
@@ -92,9 +92,9 @@ namespace duet.core.obstacle
         /// <summary>
         /// shift the object by given speed
         /// </summary>
-        private void ShiftX2()
+        private void ShiftX()
         {
-            float deltaX = vx * Time.deltaTime * (float)movement;
+            float deltaX = vx * Time.deltaTime * movement;
 
             Vector3 pos = transform.position;
             pos.x += deltaX;
